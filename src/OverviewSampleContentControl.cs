@@ -215,9 +215,9 @@ namespace ComponentOwl.BetterThumbnailBrowser.Samples.CSharp
 				// This picks a uniform point in FILETIME ticks between 1998-01-01 and 2012-01-01,
 				// rounded back to a whole tick.
 				DateTime date = DateTime.FromFileTimeUtc((long)Math.Round(DateMinimum + random.NextDouble() * (DateMaximum - DateMinimum)));
-				// The text has two lines, the name and an invariant "T" time such as "14:05:09",
+				// The text has two lines, the name and an invariant "G" date and time such as "03/21/2005 14:05:09",
 				// matching ThumbnailTextLines = 2 in the designer.
-				OverviewSampleThumbnailBrowserItem item = new OverviewSampleThumbnailBrowserItem(image, name + Environment.NewLine + date.ToString("T", System.Globalization.CultureInfo.InvariantCulture), name, ratingIndices.Pop(), rating, date);
+				OverviewSampleThumbnailBrowserItem item = new OverviewSampleThumbnailBrowserItem(image, name + Environment.NewLine + date.ToString("G", System.Globalization.CultureInfo.InvariantCulture), name, ratingIndices.Pop(), rating, date);
 				this.thumbnailBrowser.Items.Add(item);
 			}
 

@@ -67,7 +67,7 @@ namespace ComponentOwl.BetterThumbnailBrowser.Samples.CSharp.Tests
 					Assert.Same( item.ImageFull, item.Image );
 					String[] lines = item.Text.Split( new[] { Environment.NewLine }, StringSplitOptions.None );
 					Assert.Equal( item.SubItems[0].Key, lines[0] );
-					Assert.Matches( @"^\d\d:\d\d:\d\d$", lines[1] );
+					Assert.Equal( ( (DateTime) item.SubItems[2].Key ).ToString( "G", System.Globalization.CultureInfo.InvariantCulture ), lines[1] );
 				}
 
 				// Headers are 100 px wide: Title, Rating, Date.
