@@ -127,7 +127,7 @@ namespace ComponentOwl.BetterThumbnailBrowser.Samples.CSharp
 			// There are about ten large steps across the range, e.g. 32..256 gives (256 - 32) / 10
 			// = 22. Math.Max keeps the step at least 1 when the range is under 10, where integer
 			// division gives 0.
-			int move = Math.Max((maximum - minimum) / Seed, 1);
+			int move = Math.Max((maximum - minimum) / 10, 1);
 
 			// Calculate track bar values
 			this.trackBarZoom.Minimum = minimum;
