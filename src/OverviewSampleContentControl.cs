@@ -217,7 +217,7 @@ namespace ComponentOwl.BetterThumbnailBrowser.Samples.CSharp
 				DateTime date = DateTime.FromFileTimeUtc((long)Math.Round(DateMinimum + random.NextDouble() * (DateMaximum - DateMinimum)));
 				// The text has two lines, the name and an invariant "G" date and time such as "03/21/2005 14:05:09",
 				// matching ThumbnailTextLines = 2 in the designer.
-				OverviewSampleThumbnailBrowserItem item = new OverviewSampleThumbnailBrowserItem(image, name + Environment.NewLine + date.ToString("G", System.Globalization.CultureInfo.InvariantCulture), name, ratingIndices.Pop(), rating, date);
+				OverviewSampleThumbnailBrowserItem item = new OverviewSampleThumbnailBrowserItem(image, name + Environment.NewLine + date.ToString("G", CultureInfo.InvariantCulture), name, ratingIndices.Pop(), rating, date);
 				this.thumbnailBrowser.Items.Add(item);
 			}
 
