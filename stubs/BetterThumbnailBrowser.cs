@@ -511,7 +511,7 @@ namespace ComponentOwl.BetterThumbnailBrowser
 			}
 			else
 			{
-				this.scrollBar.Value = Math.Max( 0, Math.Min( MaximumScroll, this.scrollBar.Value - e.Delta / 120 * this.scrollBar.SmallChange ) );
+				this.scrollBar.Value = Math.Max( 0, Math.Min( MaximumScroll, this.scrollBar.Value - e.Delta / SystemInformation.MouseWheelScrollDelta * this.scrollBar.SmallChange ) );
 			}
 		}
 
