@@ -11,9 +11,9 @@ using Xunit;
 namespace ComponentOwl.BetterThumbnailBrowser.Samples.CSharp.Tests
 {
 	/// <summary>
-	/// One test a job of the program, each run from its window as a user runs it.
+	/// Runs each sample from the program's window as a user runs it.
 	/// </summary>
-	public sealed class SampleJobs
+	public sealed class SampleTests
 	{
 		[Fact]
 		public void SamplesWindowListsShowsAndLinks()
