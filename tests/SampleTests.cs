@@ -19,8 +19,8 @@ namespace ComponentOwl.BetterThumbnailBrowser.Samples.CSharp.Tests
 		public void SamplesWindowListsShowsAndLinks()
 		{
 			SamplesFormAttribute form = typeof( MainForm ).GetCustomAttribute<SamplesFormAttribute>();
-			String folder = Directory.CreateDirectory( System.IO.Path.Combine( System.IO.Path.GetTempPath(), Guid.NewGuid().ToString() ) ).FullName;
-			String opener = System.IO.Path.Combine( folder, "xdg-open" );
+			String folder = Directory.CreateDirectory( Path.Combine( Path.GetTempPath(), Guid.NewGuid().ToString() ) ).FullName;
+			String opener = Path.Combine( folder, "xdg-open" );
 			File.WriteAllText( opener, "#!/bin/sh\necho \"$1\" > \"$0.opened\"\n" );
 			System.Diagnostics.Process.Start( "chmod", "+x " + opener ).WaitForExit();
 			String path = Environment.GetEnvironmentVariable( "PATH" );
@@ -251,13 +251,13 @@ namespace ComponentOwl.BetterThumbnailBrowser.Samples.CSharp.Tests
 		[Fact]
 		public void FolderBrowserLoadsPickedFolder()
 		{
-			String folder = Directory.CreateDirectory( System.IO.Path.Combine( System.IO.Path.GetTempPath(), Guid.NewGuid().ToString() ) ).FullName;
+			String folder = Directory.CreateDirectory( Path.Combine( Path.GetTempPath(), Guid.NewGuid().ToString() ) ).FullName;
 			using( Bitmap image = new Bitmap( 320, 240 ) )
 			{
-				image.Save( System.IO.Path.Combine( folder, "wide.png" ) );
-				image.Save( System.IO.Path.Combine( folder, "SHOUT.JPG" ), System.Drawing.Imaging.ImageFormat.Jpeg );
+				image.Save( Path.Combine( folder, "wide.png" ) );
+				image.Save( Path.Combine( folder, "SHOUT.JPG" ), System.Drawing.Imaging.ImageFormat.Jpeg );
 			}
-			File.WriteAllText( System.IO.Path.Combine( folder, "notes.txt" ), "not an image" );
+			File.WriteAllText( Path.Combine( folder, "notes.txt" ), "not an image" );
 			Environment.SetEnvironmentVariable( "XDG_PICTURES_DIR", folder );
 
 			Int32 dialogs = 0;
@@ -290,8 +290,8 @@ namespace ComponentOwl.BetterThumbnailBrowser.Samples.CSharp.Tests
 		[Fact]
 		public void FolderBrowserStaysEmptyOnCancelOrFolderWithoutImages()
 		{
-			String folder = Directory.CreateDirectory( System.IO.Path.Combine( System.IO.Path.GetTempPath(), Guid.NewGuid().ToString() ) ).FullName;
-			File.WriteAllText( System.IO.Path.Combine( folder, "notes.txt" ), "not an image" );
+			String folder = Directory.CreateDirectory( Path.Combine( Path.GetTempPath(), Guid.NewGuid().ToString() ) ).FullName;
+			File.WriteAllText( Path.Combine( folder, "notes.txt" ), "not an image" );
 			Environment.SetEnvironmentVariable( "XDG_PICTURES_DIR", folder );
 
 			String answer = "Cancel";
